@@ -117,6 +117,8 @@ namespace Tests
             Assert.True(loser.explosionSign.activeSelf && loser.chapaOpen.activeSelf);
             Assert.False(loser.selectedSprite.activeSelf);
             Assert.Equal(lives - 1, LifeController.Instance.lives);
+            Game.Command("fire");
+            Assert.Equal(lives - 1, LifeController.Instance.lives);
         }
     }
 }

@@ -94,18 +94,18 @@ namespace _Scripts.Bar
                 selectedBeer = 0f;
             }
             
+            try
+            {
+                SoundController.Instance.PlaySFX("mover_selector_cerveza");
+            }
+            catch
+            {
+                Debug.Log("No se pudo reproducir el sonido - mover_selector_cerveza");
+            }
+
             var i = 0;
             foreach (var beer in beerCollection)
             {
-                try
-                {
-                    SoundController.Instance.PlaySFX("mover_selector_cerveza");
-                }
-                catch
-                {
-                    Debug.Log("No se pudo reproducir el sonido - mover_selector_cerveza");
-                }
-
                 // The float index is compared with int; whole-number stick input keeps this exact.
                 beer.selected = (i == selectedBeer);
                 beer.selectedSprite.SetActive(i==selectedBeer);
@@ -119,6 +119,7 @@ namespace _Scripts.Bar
             {
                 return;
             }
+            choosingTime = false;
             
             try
             {
@@ -149,18 +150,18 @@ namespace _Scripts.Bar
                 try
                 {
                     SoundController.Instance.PlaySFX("explotar_cerveza");
-                    LifeController.Instance.LoseLife();
                 }
                 catch
                 {
                     Debug.Log("No se pudo reproducir el sonido - explotar_cerveza");
                 }
+                LifeController.Instance.LoseLife();
             }
         }
 
         private void startMixing()
         {
-            mixing = true;
+            mixing = swapList.Length > 0;
         }
 
         private void swapBeers(int firstIndex, int secondIndex)
@@ -186,9 +187,8 @@ namespace _Scripts.Bar
                 // positions.
                 sawpBeersInternalIndexPositionForAvoidUserConfision(firstIndex, secondIndex);
                 swapIndex++;
-                // Mixing stops after as many swaps as there are beers, not after swapList.Length;
-                // a shorter swapList overruns.
-                if (swapIndex == beerCollection.Length)
+                // Mixing stops once every swap in swapList has run.
+                if (swapIndex == swapList.Length)
                 {
                     mixing = false;
                 }

@@ -15,6 +15,7 @@ namespace _Scripts.Bar
         [Range(0f,0.5f)]
         public float repeatRate;
         Vector2 shakeizer = Vector2.zero;
+        Vector3 restPosition = Vector3.zero;
 
         [Range(1f, 2f)]
         public float minXoffset;
@@ -59,12 +60,12 @@ namespace _Scripts.Bar
                 return;
             }
 
-            var x = gameObject.transform.position.x + shakeizer.x;
-            var y = gameObject.transform.position.y + shakeizer.y;
+            var x = restPosition.x + shakeizer.x;
+            var y = restPosition.y + shakeizer.y;
             var origin = gameObject.transform.position;
             var destination = new Vector3(x, y, gameObject.transform.position.z);
-            // Lerp by deltaTime moves only a fraction of the offset each frame, giving a drifting
-            // wobble rather than a jump.
+            // Lerp by deltaTime moves only a fraction of the way each frame, giving a wobble around
+            // the rest position rather than a jump.
             gameObject.transform.position = Vector3.Lerp(origin, destination, Time.deltaTime);
         }
 
@@ -92,6 +93,7 @@ namespace _Scripts.Bar
 
         private void startShaking()
         {
+            restPosition = gameObject.transform.position;
             shaking = true;
         }
 

@@ -271,9 +271,8 @@ namespace _Scripts.Champagne
             
             try
             {
-                SoundController.Instance.PlaySFX("fallo_corcho");
-                // Shares a try with the sound call, so a sound failure also skips losing the life.
                 LifeController.Instance.LoseLife();
+                SoundController.Instance.PlaySFX("fallo_corcho");
             }
             catch
             {
