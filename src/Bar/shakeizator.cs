@@ -1,7 +1,5 @@
-using System;
 using _Scripts.GameState;
 using UnityEngine;
-using UnityEngine.Rendering.VirtualTexturing;
 
 namespace _Scripts.Bar
 {

@@ -1,10 +1,6 @@
-using System;
 using _Scripts.GameState;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.InputSystem;
-using UnityEngine.SceneManagement;
-using Object = UnityEngine.Object;
 
 namespace _Scripts.Champagne
 {

@@ -94,11 +94,3 @@ namespace UnityEngine.InputSystem
         public T Get<T>() where T : struct => (T)value;
     }
 }
-
-namespace UnityEngine.Rendering.VirtualTexturing
-{
-    // Empty: two scripts import this namespace and use none of it; a namespace needs a type to exist.
-    static class Nothing
-    {
-    }
-}
