@@ -57,9 +57,8 @@ namespace _Scripts.Bar
 
         private void chooseBeersToShake()
         {
-            var beersToShake = beerCollection.Length;
             // Exactly one beer is unshaken and wins; all others are marked shaking.
-            winnerBeer = Random.Range(0, beersToShake);
+            winnerBeer = Random.Range(0, beerCollection.Length);
             var i = 0;
             foreach (var beer in beerCollection)
             {
@@ -181,7 +180,7 @@ namespace _Scripts.Bar
             // Finishing is judged by the first beer only; both move the same distance each frame.
             if (firstBeer.transform.position == origin2)
             {
-                origin1 = Vector2.zero;
+                origin1 = Vector3.zero;
                 origin2 = Vector3.zero;
                 // Mirrors the visual swap in the array so slot indices keep matching screen
                 // positions.

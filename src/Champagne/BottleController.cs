@@ -109,7 +109,7 @@ namespace _Scripts.Champagne
             {
                 // Horizontal input is subtracted, so pushing right lowers the angle; the result is
                 // clamped to 0..90 degrees.
-                bottleRb.rotation -= ((bottleRotation * bottleRotationSpeed));
+                bottleRb.rotation -= bottleRotation * bottleRotationSpeed;
 
                 if (bottleRb.rotation <0f)
                 {
